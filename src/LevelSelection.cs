@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using ConsoliDLL;
 
 /// <summary>
 /// Menu for choosing a room. Each room is shown or hidden from GameManager progress flags every

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Advertisements;
 
 /// <summary>
 /// Bathroom level: tidy misplaced objects, then garbage, then puddles, after which the tub and the

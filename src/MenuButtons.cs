@@ -1,0 +1,7 @@
+/// <summary>
+/// An index into SoundManager.Buttons.
+/// </summary>
+public enum MenuButtons
+{
+    ExtraButtons
+}
