@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using static GameManager;
+using static Play;
 
 public class BathroomTests
 {
@@ -11,8 +12,6 @@ public class BathroomTests
     static void On(params GameObject[] all) => Assert.All(all, g => Assert.True(g.activeSelf, g.name));
     static void Off(params GameObject[] all) => Assert.All(all, g => Assert.False(g.activeSelf, g.name));
     static GameObject Kid(GameObject parent, string name, bool active = true) => Play.Child(parent, name, active);
-    static GameObject At(Component c, string path) => path.Split('/').Aggregate(c.transform, (t, n) => t.Find(n)).gameObject;
-    static GameObject[] Kids(GameObject g, int n) => Enumerable.Range(0, n).Select(i => g.transform.GetChild(i).gameObject).ToArray();
     static bool Hit(GameObject g) => g.GetComponent<BoxCollider2D>().enabled;
     static float Alpha(GameObject g) => g.GetComponent<Image>().color.a;
     static void PlaysOnce(AudioClip clip)

@@ -3,15 +3,14 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using static GameManager;
+using static Play;
 
 public class BedroomTests
 {
     static SoundManager Sound => SoundManager.Instance;
-    static GameObject[] Kids(GameObject g, int n) => Enumerable.Range(0, n).Select(i => g.transform.GetChild(i).gameObject).ToArray();
     static GameObject[] Items(SceneFour r) => new[] { r.PlantFallen, r.Lamp, r.Clock, r.Robot, r.PlantPot, r.Picture, r.Pillow, r.Drum };
-    static GameObject Find(GameObject g, string path) => path.Split('/').Aggregate(g.transform, (t, n) => t.Find(n)).gameObject;
-    static bool In(SceneFourPencil p, string item) => Find(p.AllPouchItems, item).activeSelf;
-    static string Tent(SceneFourTent t) => Find(t.TentColors, "Current").GetComponent<Image>().sprite.name;
+    static bool In(SceneFourPencil p, string item) => At(p.AllPouchItems, item).activeSelf;
+    static string Tent(SceneFourTent t) => At(t.TentColors, "Current").GetComponent<Image>().sprite.name;
 
     // The 8 items under AllHints, 4 wall marks, 4 books (each with a HintChild), the bag's flash, the tent.
     static SceneFour Room()
@@ -91,7 +90,7 @@ public class BedroomTests
         Play.Frames();
         Assert.False(r.Cloth.activeSelf || r.HintTwo.activeSelf || r.WallMarks.GetComponentsInChildren<SceneFourDroppable>().Any());
         Assert.True(r.Particles2.activeSelf && r.HintThree.activeSelf && r.BagArrow.activeSelf);
-        GameObject flash = Find(r.gameObject, "BagHighlighted");
+        GameObject flash = At(r.gameObject, "BagHighlighted");
         foreach (GameObject book in Kids(r.Books, 4))
         {
             Assert.False(r.TentHighlight.activeSelf);
@@ -106,8 +105,8 @@ public class BedroomTests
         r.HintOneFunction();
         r.HintTwoFunction();
         r.HintThreeFunction();
-        GameObject[] lit = Items(r).Concat(Kids(r.WallMarks, 4)).Concat(Kids(r.Books, 4)).Select(g => Find(g, "HintChild"))
-            .Concat(new[] { r.HintOne, r.HintTwo, r.HintThree }.Select(h => Find(h, "Text"))).ToArray();
+        GameObject[] lit = Items(r).Concat(Kids(r.WallMarks, 4)).Concat(Kids(r.Books, 4)).Select(g => At(g, "HintChild"))
+            .Concat(new[] { r.HintOne, r.HintTwo, r.HintThree }.Select(h => At(h, "Text"))).ToArray();
         Play.Frames(1.9f);
         Assert.All(lit, g => Assert.True(g.activeSelf));
         Play.Frames(0.1f);
@@ -124,23 +123,23 @@ public class BedroomTests
         Play.Frames();
         SceneFourTent t = Play.Open<SceneFourTent>();
         GameObject[] s = t.ListOfTents;
-        Assert.True(Play.Logged("GA_Analytics: screen TentScene") && Find(s[0], "Lock").activeSelf);
-        Assert.False(Find(s[2], "Lock").activeSelf);
+        Assert.True(Play.Logged("GA_Analytics: screen TentScene") && At(s[0], "Lock").activeSelf);
+        Assert.False(At(s[2], "Lock").activeSelf);
         t.ShowTentColors(s[0]);
         Assert.Equal("Colour1", Tent(t));
         t.DontShowTentColors(s[0]);
         Assert.Equal("Plain", Tent(t));
 
         t.ShowUnlockDialogue(s[0]);
-        Assert.True(t.DialogueBox.activeSelf && Find(t.AllColors, "1").activeSelf);
-        Assert.False(Find(t.AllColors, "2").activeSelf || Find(t.AllColors, "3").activeSelf);
+        Assert.True(t.DialogueBox.activeSelf && At(t.AllColors, "1").activeSelf);
+        Assert.False(At(t.AllColors, "2").activeSelf || At(t.AllColors, "3").activeSelf);
         t.YesUnlock();
         Assert.True(t.VideoNotAvailable.activeSelf);
         Play.Frames(2);
         Assert.False(t.VideoNotAvailable.activeSelf);
         ConsoliAds.Instance.LoadRewardedVideo();
         t.YesUnlock();
-        Assert.False(t.DialogueBox.activeSelf || Find(s[0], "Lock").activeSelf);
+        Assert.False(t.DialogueBox.activeSelf || At(s[0], "Lock").activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("Tent1"));
         Assert.Equal("Colour1", Tent(t));
         t.ShowTentColors(s[1]);
@@ -172,22 +171,22 @@ public class BedroomTests
         Play.Frames();
         SceneFourPencil p = Play.Open<SceneFourPencil>();
         p.ShowRequiredBars(new GameObject("2"));
-        Assert.True(p.SecondBar.activeSelf && Find(p.SecondBar, "2/Lock").activeSelf);
-        Assert.False(p.FirstBar.activeSelf || p.ThirdBar.activeSelf || Find(p.SecondBar, "3/Lock").activeSelf);
+        Assert.True(p.SecondBar.activeSelf && At(p.SecondBar, "2/Lock").activeSelf);
+        Assert.False(p.FirstBar.activeSelf || p.ThirdBar.activeSelf || At(p.SecondBar, "3/Lock").activeSelf);
         p.ShowRequiredBars(new GameObject("3"));
-        Assert.True(p.ThirdBar.activeSelf && !p.SecondBar.activeSelf && Find(p.ThirdBar, "3/Lock").activeSelf);
-        Assert.False(Find(p.ThirdBar, "2/Lock").activeSelf);
+        Assert.True(p.ThirdBar.activeSelf && !p.SecondBar.activeSelf && At(p.ThirdBar, "3/Lock").activeSelf);
+        Assert.False(At(p.ThirdBar, "2/Lock").activeSelf);
 
-        p.ShowUnlockDialogue(Find(p.FirstBar, "1"));
-        p.ShowUnlockDialogue(Find(p.SecondBar, "3"));
-        p.ShowUnlockDialogue(Find(p.ThirdBar, "3"));
+        p.ShowUnlockDialogue(At(p.FirstBar, "1"));
+        p.ShowUnlockDialogue(At(p.SecondBar, "3"));
+        p.ShowUnlockDialogue(At(p.ThirdBar, "3"));
         Assert.True(In(p, "Sharpners/1") && In(p, "Erasers/3"));
-        Assert.True(p.UnlockDialogue.activeSelf && Find(p.Pencils, "3").activeSelf);
+        Assert.True(p.UnlockDialogue.activeSelf && At(p.Pencils, "3").activeSelf);
         Assert.Equal(4, new[] { p.Sharpners, p.Erasers, p.Pencils }.Sum(g => g.GetComponentsInChildren<Transform>().Length));
         Assert.False(In(p, "Pencils/3"));
         ConsoliAds.Instance.LoadRewardedVideo();
         p.YesUnlock();
-        Assert.False(p.UnlockDialogue.activeSelf || Find(p.ThirdBar, "3/Lock").activeSelf);
+        Assert.False(p.UnlockDialogue.activeSelf || At(p.ThirdBar, "3/Lock").activeSelf);
         Assert.True(In(p, "Pencils/3"));
         Assert.Equal(1, PlayerPrefs.GetInt("Pencil3"));
         Play.Frames(1.45f);
@@ -219,10 +218,10 @@ public class BedroomTests
         Play.Open<SceneFour>().PencilStageButton();
         Play.Frames();
         SceneFourPencil p = Play.Open<SceneFourPencil>();
-        p.ShowUnlockDialogue(Find(p.FirstBar, "1"));
-        p.ShowUnlockDialogue(Find(p.SecondBar, "1"));
-        p.ShowUnlockDialogue(Find(p.ThirdBar, "2"));
-        p.ShowUnlockDialogue(Find(p.ThirdBar, "1"));
+        p.ShowUnlockDialogue(At(p.FirstBar, "1"));
+        p.ShowUnlockDialogue(At(p.SecondBar, "1"));
+        p.ShowUnlockDialogue(At(p.ThirdBar, "2"));
+        p.ShowUnlockDialogue(At(p.ThirdBar, "1"));
         Assert.False(In(p, "Pencils/1"));
         p.YesUnlock();
         Assert.True(p.VideoNotAvailavle.activeSelf);
@@ -231,7 +230,7 @@ public class BedroomTests
         p.NoUnlock();
         Play.Frames(2);
         Assert.False(p.UnlockDialogue.activeSelf || p.NextButton.activeSelf || In(p, "Pencils/2"));
-        Assert.True(Find(p.ThirdBar, "2/Lock").activeSelf);
+        Assert.True(At(p.ThirdBar, "2/Lock").activeSelf);
         Assert.Equal(0, PlayerPrefs.GetInt("Pencil2"));
     }
 }

@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using static GameManager;
+using static Play;
 
 public class DiningRoomTests
 {
@@ -39,7 +40,6 @@ public class DiningRoomTests
         return Play.Open<SceneThree>();
     }
 
-    static GameObject At(GameObject c, string path) => path.Split('/').Aggregate(c.transform, (t, n) => t.Find(n)).gameObject;
     static Sprite Shown(GameObject c, string n) => At(c, n).GetComponent<Image>().sprite;
     static bool On(GameObject c, string path) => At(c, path).activeSelf;
 

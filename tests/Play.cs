@@ -34,7 +34,7 @@ static class Play
             field.SetValue(sound, new AudioClip { name = field.Name });
         sound.BackGround = Enumerable.Range(0, 9).Select(i => sound.gameObject.AddComponent<AudioSource>()).ToArray();
         MenuManager menus = new GameObject("MenuManager").AddComponent<MenuManager>();
-        menus.Menus = new GameObject[12];
+        menus.Menus = new GameObject[Enum.GetValues<GameManager.GameState>().Length];
         foreach (BaseMenu prefab in prefabs) menus.Menus[(int)Enum.Parse<GameManager.GameState>(prefab.name)] = prefab.gameObject;
         Host.RunFrames();
     }
@@ -74,6 +74,11 @@ static class Play
         child.SetActive(active);
         return child;
     }
+
+    // The object at a path of child names below the root, and the root's first n children.
+    public static GameObject At(Component root, string path) => path.Split('/').Aggregate(root.transform, (t, n) => t.Find(n)).gameObject;
+    public static GameObject At(GameObject root, string path) => At(root.transform, path);
+    public static GameObject[] Kids(GameObject parent, int n) => Enumerable.Range(0, n).Select(i => parent.transform.GetChild(i).gameObject).ToArray();
 
     // The live copy of the open menu T.
     public static T Open<T>() where T : BaseMenu => UnityEngine.Object.FindObjectOfType<T>();
