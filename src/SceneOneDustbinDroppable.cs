@@ -47,8 +47,8 @@ public class SceneOneDustbinDroppable : MonoBehaviour
 
     public void DelayOff()
     {
-        // Hides this object itself after each piece of garbage goes in.
-        gameObject.SetActive(false);
+        // Hides this object itself once the last piece of garbage has gone in.
+        gameObject.SetActive(Singleton<GameManager>.Instance.GarbageCount > 0);
         InvokeCheck = false;
     }
     #endregion

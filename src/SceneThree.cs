@@ -91,6 +91,7 @@ using UnityEngine.UI;
                 other.transform.parent.Find("StraightVase").gameObject.SetActive(true);
                 other.gameObject.SetActive(false);
                 DecorationText.SetActive(true);
+                StartCoroutine(HideTextForDecoration());
             }
             else if (other.name==("StraightVase"))
             {

@@ -67,6 +67,8 @@ public class SceneTwoDroppable : MonoBehaviour {
             if (GameManager.Instance.StainsRemoved >= 2)
             {
                 other.gameObject.SetActive(false);
+                Particles.SetActive(true);
+                Singleton<SoundManager>.Instance.PlayOneShots(Singleton<SoundManager>.Instance.LevelCompleted);
             }
         }
         if (other.gameObject.name == "Hankerchief" && this.gameObject.name == "DoorStain")

@@ -60,7 +60,7 @@ public class BathroomTests
             Kid(item, "HintChild", false);
             if (i < 7) Target<SceneOneCorrectDroppable>(Kid(slots, "Item" + i)).GetComponent<Image>().color = new Color(1, 1, 1, 0);
         }
-        foreach (GameObject g in new[] { Kid(bins, "DustBin"), Kid(bins, "DustBin"), s.WaterPuddleOne, s.WaterPuddleTwo })
+        foreach (GameObject g in new[] { Kid(bins, "DustBin"), s.WaterPuddleOne, s.WaterPuddleTwo })
         {
             SceneOneDustbinDroppable d = Target<SceneOneDustbinDroppable>(g);
             (d.Broom, d.Particles) = (s.Broom, s.Particles2);
@@ -118,10 +118,17 @@ public class BathroomTests
         Off(items);
         Assert.All(slots, g => Assert.True(Alpha(g) >= 1 && !Hit(g)));
         Assert.Equal(0, G.TotalObjectsInSceneOne);
-        GameObject[] trash = Kids(s.Garbage, 2), bins = Kids(At(s, "Bins"), 2);
-        Play.Drag(trash[0], bins[0]);
-        Play.Drag(trash[1], bins[1]);
+        GameObject[] trash = Kids(s.Garbage, 2);
+        GameObject bin = At(s, "Bins/DustBin");
+        Play.Drag(trash[0], bin);
+        Play.Drag(trash[1], bin);
+        On(trash[1]);
+        Play.Frames(0.5f);
+        On(bin);
+        Play.Drag(trash[1], bin);
         Off(trash);
+        Play.Frames(0.5f);
+        Off(bin);
         On(s.Broom, s.Particles2);
         foreach (GameObject puddle in new[] { s.WaterPuddleOne, s.WaterPuddleTwo })
         {

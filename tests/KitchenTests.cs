@@ -111,10 +111,13 @@ public class KitchenTests
         Play.Drag(F("Plate2"), F("Front"));
         Play.Frames();
         Assert.True(On(s.HintFour, s.Hankerchief) && !On(s.HintThree));
-        Play.Drag(s.Hankerchief, F("FridgeStain"));
-        Play.Frames();
-        Assert.False(On(s.SinkHighlight) || F("FridgeStain") != null);
         Play.Drag(s.Hankerchief, F("DoorStain"));
+        Play.Frames();
+        Assert.False(On(s.SinkHighlight) || F("DoorStain") != null);
+        s.Particles.SetActive(false);
+        SoundManager.Instance.StopOneShots(SoundManager.Instance.LevelCompleted);
+        Play.Drag(s.Hankerchief, F("FridgeStain"));
+        Assert.True(On(s.Particles) && Play.Playing(SoundManager.Instance.LevelCompleted));
         Play.Frames();
         Assert.True(On(s.SinkHighlight, s.SinkText) && !On(s.Hankerchief) && !On(s.Sink));
         Assert.NotNull(Sink(s));
