@@ -8,7 +8,7 @@ public class GameManager : Singleton<GameManager> {
     [Space(5)]
     public GameState initialState;
     [Space(5)]
-    public GameManager.GameState Stack_Peek;
+    public GameState Stack_Peek;
     public NavigationManager navigationManager = new NavigationManager();
     public System.Action GameStateChanged;
     #region TemporaryAttribs
@@ -104,23 +104,19 @@ public class GameManager : Singleton<GameManager> {
         SceneFive=11
     };
     #region CoreFuns    
-    /// <summary>
-    /// Removal uses a new delegate for the same method and instance, which still matches, so enable
-    /// and disable stay balanced.
-    /// </summary>
     private void OnEnable()
     {
-        GameStateChanged += new System.Action(OnGameStateChanged);
+        GameStateChanged += OnGameStateChanged;
     }
     private void OnDisable()
     {
-        GameStateChanged -= new System.Action(OnGameStateChanged);
+        GameStateChanged -= OnGameStateChanged;
     }
     public void OnGameStateChanged()
     {
         // Mirrors the top of the menu navigation stack; the number stored there must be one of the
         // GameState values.
-        Stack_Peek = (GameManager.GameState)Singleton<MenuManager>.Instance.navigationStack.Peek();
+        Stack_Peek = (GameState)Singleton<MenuManager>.Instance.navigationStack.Peek();
     }
     #endregion
     // Use this for initialization
