@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using ConsoliLib;
 using UnityEngine.UI;
 
 /// <summary>
@@ -61,9 +62,9 @@ public class SceneFive : BaseMenu {
     public void YesUnlock()
     {
         Singleton<SoundManager>.Instance.PlayOneShots(Singleton<SoundManager>.Instance.Buttons[(int)MenuButtons.ExtraButtons]);
-        if (ConsoliAds.Instance.IsRewardedVideoAvailable(2))
+        if (ConsoliAds.Instance.IsRewardedVideoAvailable((int)ConsoliConstants.ADZONETYPE.REWARDED))
         {
-            ConsoliAds.Instance.ShowRewardedVideo(2);
+            ConsoliAds.Instance.ShowRewardedVideo((int)ConsoliConstants.ADZONETYPE.REWARDED);
         }
         else
         {
@@ -179,7 +180,7 @@ public class SceneFive : BaseMenu {
     {
         
         Cat.GetComponent<Animator>().enabled = true;
-        Singleton<SoundManager>.Instance.StopBackGround(8);
+        Singleton<SoundManager>.Instance.StopBackGround((int)ESoundTypes.CatAnimation);
     }
     IEnumerator StopCatSound()
     {

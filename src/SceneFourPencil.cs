@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using ConsoliLib;
 using UnityEngine.UI;
 
 /// <summary>
@@ -299,9 +300,9 @@ public class SceneFourPencil : BaseMenu
     {
         SoundManager.Instance.PlayOneShots(SoundManager.Instance.ItemClick);
         // Placement index 2 is the rewarded video slot used by both unlock dialogues.
-        if (ConsoliAds.Instance.IsRewardedVideoAvailable (2)) 
+        if (ConsoliAds.Instance.IsRewardedVideoAvailable ((int)ConsoliConstants.ADZONETYPE.REWARDED)) 
         {
-            ConsoliAds.Instance.ShowRewardedVideo (2);
+            ConsoliAds.Instance.ShowRewardedVideo ((int)ConsoliConstants.ADZONETYPE.REWARDED);
         } 
         else 
         {

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using ConsoliLib;
 using UnityEngine.UI;
 
 /// <summary>
@@ -73,9 +74,9 @@ public class SceneFourTent : BaseMenu
 	public void YesUnlock()
 	{
 		SoundManager.Instance.PlayOneShots(SoundManager.Instance.ItemClick);
-		if (ConsoliAds.Instance.IsRewardedVideoAvailable (2)) 
+		if (ConsoliAds.Instance.IsRewardedVideoAvailable ((int)ConsoliConstants.ADZONETYPE.REWARDED)) 
 		{
-			ConsoliAds.Instance.ShowRewardedVideo (2);
+			ConsoliAds.Instance.ShowRewardedVideo ((int)ConsoliConstants.ADZONETYPE.REWARDED);
 		} 
 		else 
 		{

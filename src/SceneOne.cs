@@ -53,7 +53,7 @@ public class SceneOne : BaseMenu
         CountForCongrats = false;
         
 			GA_Analytics.LogScreen ("LevelOne");
-        SoundManager.Instance.PlayBackGround(0);
+        SoundManager.Instance.PlayBackGround((int)ESoundTypes.LevelsBackgroundMusic);
         // The intro dialogue shows only while the saved counter is 0. Saving right away stops it
         // from showing on the next launch.
         if (PlayerPrefs.GetInt("FirstTimeSceneOneSelection") == 0)
@@ -185,7 +185,7 @@ public class SceneOne : BaseMenu
         GameManager.Instance.FlushSceneDone = false;
         GameManager.Instance.BathtubSceneDone = false;
         CongratulationsWindow.SetActive(false);
-        SoundManager.Instance.StopBackGround(0);
+        SoundManager.Instance.StopBackGround((int)ESoundTypes.LevelsBackgroundMusic);
         GameManager.Instance.KitchenSceneUnlocked = true;
         GameManager.Instance.CheckParticlesOnLevelSelection = true;
         MenuManager.Instance.PushMenu(GameManager.GameState.LevelSelection);

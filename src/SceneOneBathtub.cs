@@ -32,7 +32,7 @@ public class SceneOneBathtub : BaseMenu
     {
         InstructionsForBathTub.SetActive(true);
         GA_Analytics.LogScreen("BathTubScene");
-        Singleton<SoundManager>.Instance.StopBackGround(0);
+        Singleton<SoundManager>.Instance.StopBackGround((int)ESoundTypes.LevelsBackgroundMusic);
     }
 
     // Update is called once per frame

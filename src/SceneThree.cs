@@ -16,7 +16,7 @@ using UnityEngine.UI;
         {
             Window.SetActive(true);
             GA_Analytics.LogScreen("LevelThree");
-            Singleton<SoundManager>.Instance.PlayBackGround(0);
+            Singleton<SoundManager>.Instance.PlayBackGround((int)ESoundTypes.LevelsBackgroundMusic);
             // Restore saved unlocks: a PlayerPrefs value of 1 for "TableCloth1".."TableCloth3"
             // hides that button's lock icon.
             for (int i = 1; i <= 3; i++)
@@ -120,7 +120,7 @@ using UnityEngine.UI;
         {
           
             Debug.Log("Next stage is on");
-            Singleton<SoundManager>.Instance.StopBackGround(0);
+            Singleton<SoundManager>.Instance.StopBackGround((int)ESoundTypes.LevelsBackgroundMusic);
             Singleton<GameManager>.Instance.BedroomSceneUnlocked = true;
             Singleton<GameManager>.Instance.CheckParticlesOnLevelSelection = true;
             Singleton<GameManager>.Instance.DirtRemovedCount = 0;

@@ -36,7 +36,7 @@ public class SceneTwo : BaseMenu
         ObjectiveWindow.SetActive(true);
         GA_Analytics.LogScreen("LevelTwo");
         count = 0;
-        Singleton<SoundManager>.Instance.PlayBackGround(0);
+        Singleton<SoundManager>.Instance.PlayBackGround((int)ESoundTypes.LevelsBackgroundMusic);
     }
 
     void Update()
@@ -229,7 +229,7 @@ public class SceneTwo : BaseMenu
         Singleton<GameManager>.Instance.StainsRemoved = 0;
         Singleton<GameManager>.Instance.CheckforFirstUpdate = false;
         Singleton<SoundManager>.Instance.PlayOneShots(Singleton<SoundManager>.Instance.Buttons[1]);
-        Singleton<SoundManager>.Instance.StopBackGround(0);
+        Singleton<SoundManager>.Instance.StopBackGround((int)ESoundTypes.LevelsBackgroundMusic);
         Singleton<MenuManager>.Instance.PushMenu(GameManager.GameState.LevelSelection);
     }
 }
