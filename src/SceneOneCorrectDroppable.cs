@@ -20,10 +20,10 @@ public class SceneOneCorrectDroppable : MonoBehaviour
         {
             Singleton<SoundManager>.Instance.PlayOneShots(Singleton<SoundManager>.Instance.ItemClick);
             IsChangingAlpha = true;
-            Color Alpha = GetComponent<Image>().color;
+            Color color = GetComponent<Image>().color;
             // Color channels run from 0 to 1, so 255 gives full opacity just as 1 would.
-            Alpha.a = 255;
-            GetComponent<Image>().color = Alpha;
+            color.a = 255;
+            GetComponent<Image>().color = color;
             GetComponent<BoxCollider2D>().enabled = false;
             other.gameObject.SetActive(false);
             // One fewer object left to place; this is counted down once per slot because the

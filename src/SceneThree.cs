@@ -84,7 +84,7 @@ using UnityEngine.UI;
         public void PickUpTheVase(GameObject other)
         {
             TextTwo.SetActive(false);
-            if (other.name==("CurrentVase"))
+            if (other.name=="CurrentVase")
             {
                 Particles.SetActive(true);
                 Singleton<SoundManager>.Instance.PlayOneShots(Singleton<SoundManager>.Instance.LevelCompleted);
@@ -93,7 +93,7 @@ using UnityEngine.UI;
                 DecorationText.SetActive(true);
                 StartCoroutine(HideTextForDecoration());
             }
-            else if (other.name==("StraightVase"))
+            else if (other.name=="StraightVase")
             {
                 Debug.Log("Do nothing");
             }

@@ -51,12 +51,12 @@ public class SceneTwoDishWashing : BaseMenu
     /// </summary>
     public void ScrapSound(GameObject other)
     {
-        if (other.transform.name == ("Hankerchief"))
+        if (other.transform.name == "Hankerchief")
         {
             TextForTowel.SetActive(false);
             Singleton<SoundManager>.Instance.PlayBackGround(6);
         }
-        else if (other.transform.name == ("Sponge"))
+        else if (other.transform.name == "Sponge")
         {
             TextForFoam.SetActive(false);
             Singleton<SoundManager>.Instance.PlayBackGround(6);
@@ -68,11 +68,11 @@ public class SceneTwoDishWashing : BaseMenu
     }
     public void ScrapSoundOFF(GameObject other)
     {
-        if (other.transform.name == ("Hankerchief"))
+        if (other.transform.name == "Hankerchief")
         {
             Singleton<SoundManager>.Instance.StopBackGround(6);
         }
-        else if (other.transform.name == ("Sponge"))
+        else if (other.transform.name == "Sponge")
         {
             // The towel prompt follows the sponge only once IsSponged is set.
             if (Singleton<GameManager>.Instance.IsSponged)
@@ -88,10 +88,9 @@ public class SceneTwoDishWashing : BaseMenu
     }
     public void DisplayDirtyUtensilInFront(GameObject other)
     {
-        string RefKey = other.transform.name;
         // InFrontDirtyUtensils must hold a child named exactly like the tapped utensil, or Find
         // returns null and this line throws.
-        InFrontDirtyUtensils.transform.Find(RefKey).gameObject.SetActive(true);
+        InFrontDirtyUtensils.transform.Find(other.transform.name).gameObject.SetActive(true);
         other.gameObject.SetActive(false);
         TestPoints.SetActive(true);
         TextForFoam.SetActive(true);
@@ -107,8 +106,7 @@ public class SceneTwoDishWashing : BaseMenu
     {
         Cam.GetComponent<TweenPosition>().enabled = false;
         // Restores the camera to (0, 0, -10) after the tween is stopped mid-way.
-        Vector3 resetpostion = new Vector3(0, 0, -10);
-        Cam.transform.position = resetpostion;
+        Cam.transform.position = new Vector3(0, 0, -10);
 
         Test.GetComponent<Canvas>().renderMode = RenderMode.ScreenSpaceCamera;
     }

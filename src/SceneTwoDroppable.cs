@@ -31,9 +31,9 @@ public class SceneTwoDroppable : MonoBehaviour {
             GameManager.Instance.SceneTwoCupsPlaced++;
             other.gameObject.SetActive(false);
             // Raises the slot image's alpha so the placed cup shows as opaque.
-            Color a = this.GetComponent<Image>().color;
-            a.a = 255;
-            this.GetComponent<Image>().color = a;
+            Color color = this.GetComponent<Image>().color;
+            color.a = 255;
+            this.GetComponent<Image>().color = color;
             // Each slot accepts only its named cup, and that cup is then hidden so it cannot count
             // twice; two placements complete the cups.
             if (GameManager.Instance.SceneTwoCupsPlaced >= 2)
@@ -48,9 +48,9 @@ public class SceneTwoDroppable : MonoBehaviour {
             Singleton<SoundManager>.Instance.PlayOneShots(Singleton<SoundManager>.Instance.Buttons[3]);
             GameManager.Instance.SceneTwoCupsPlaced++;
             other.gameObject.SetActive(false);
-            Color a = this.GetComponent<Image>().color;
-            a.a = 255;
-            this.GetComponent<Image>().color = a;
+            Color color = this.GetComponent<Image>().color;
+            color.a = 255;
+            this.GetComponent<Image>().color = color;
             if (GameManager.Instance.SceneTwoCupsPlaced >= 2)
             {
                 Debug.Log("CupScene");
