@@ -3,7 +3,7 @@ using System.Collections;
 using UnityEngine.UI;
 
 /// <summary>
-/// Dining-level menu. Update reads the shared GameManager counters every frame, and one-shot bool
+/// Kitchen-level menu. Update reads the shared GameManager counters every frame, and one-shot bool
 /// latches keep each milestone from firing more than once.
 /// </summary>
 public class SceneTwo : BaseMenu
