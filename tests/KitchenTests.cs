@@ -8,63 +8,63 @@ using static GameManager;
 
 public class KitchenTests
 {
-    static Dictionary<string, GameObject> o;
+    static Dictionary<string, GameObject> objects;
     static GameManager G => GameManager.Instance;
 
-    static GameObject C(GameObject p, string n, bool a = true) => o[n] = Play.Child(p, n, a);
-    static GameObject F(string n) => GameObject.Find(n);
+    static GameObject Add(GameObject p, string n, bool a = true) => objects[n] = Play.Child(p, n, a);
+    static GameObject Find(string n) => GameObject.Find(n);
     static GameObject Kid(GameObject p, int i) => p.transform.GetChild(i).gameObject;
     static bool On(params GameObject[] g) => g.All(x => x.activeSelf);
     static bool Locked(SceneTwoDishWashing w) => !Kid(w.DirtyUtensils, 5).GetComponent<Button>().enabled;
 
-    // Keeps the menu prefab's objects (m) or points T's GameObject fields to them, by name.
-    static T Wire<T>(T c, bool m = false)
+    // Keeps the menu prefab's objects or points T's GameObject fields to them, by name.
+    static T Wire<T>(T script, bool keep = false)
     {
         foreach (var f in typeof(T).GetFields().Where(f => f.FieldType == typeof(GameObject)))
-            if (m) o[f.Name] = (GameObject)f.GetValue(c); else f.SetValue(c, o[f.Name]);
-        return c;
+            if (keep) objects[f.Name] = (GameObject)f.GetValue(script); else f.SetValue(script, objects[f.Name]);
+        return script;
     }
 
     static SceneTwo Kitchen()
     {
         SceneTwo s = Wire(Play.Prefab<SceneTwo>(), true);
-        foreach (var h in new[] { s.HintOne, s.HintTwo, s.HintThree, s.HintFour }) C(h, "Text", false);
+        foreach (var h in new[] { s.HintOne, s.HintTwo, s.HintThree, s.HintFour }) Add(h, "Text", false);
         foreach (var a in new[] { s.HintOne, s.Sink, s.Garbage, s.CupboardItems, s.Crockery }) a.SetActive(true);
         for (int i = 0; i < 8; i++)
         {
-            C(C(s.Garbage, "Bag" + i), "HintChild", false);
-            Wire(C(s.gameObject, "Dustbin").AddComponent<SceneTwoDroppable>());
+            Add(Add(s.Garbage, "Bag" + i), "HintChild", false);
+            Wire(Add(s.gameObject, "Dustbin").AddComponent<SceneTwoDroppable>());
         }
         foreach (int i in new[] { 1, 2 })
         {
-            C(C(s.CupboardItems, "TeaCup" + i), "HintChild", false);
-            C(C(s.Crockery, "Plate" + i), "HintChild", false);
+            Add(Add(s.CupboardItems, "TeaCup" + i), "HintChild", false);
+            Add(Add(s.Crockery, "Plate" + i), "HintChild", false);
         }
         foreach (string n in new[] { "Cup3", "Cup4", "Front", "FridgeStain", "DoorStain" })
-            Wire(C(s.gameObject, n).AddComponent<SceneTwoDroppable>()).gameObject.AddComponent<Image>();
+            Wire(Add(s.gameObject, n).AddComponent<SceneTwoDroppable>()).gameObject.AddComponent<Image>();
         return s;
     }
 
     static SceneTwoDishWashing Washing()
     {
         SceneTwoDishWashing w = Wire(Play.Prefab<SceneTwoDishWashing>(), true);
-        GameObject g = w.gameObject, cam = C(g, "Cam");
+        GameObject g = w.gameObject, cam = Add(g, "Cam");
         w.Test.AddComponent<Canvas>();
         w.Cam = cam.AddComponent<Camera>();
         cam.AddComponent<TweenPosition>().enabled = false;
         cam.transform.position = new Vector3(1, 2, -10);
-        foreach (string n in new[] { "Hankerchief", "IconSponge", "IconCloth", "ITemText", "TextForHankerCheif", "Sponge" }) C(g, n);
-        o["Sponge"].AddComponent<BoxCollider2D>();
-        C(C(g, "SpongeBar"), "FillMeterSponge").AddComponent<Image>().fillAmount = 0;
-        C(C(g, "ClothBar", false), "FillMeterCloth").AddComponent<Image>().fillAmount = 0;
-        Wire(C(w.TestPoints, "Point").AddComponent<TestDroppable>());
+        foreach (string n in new[] { "Hankerchief", "IconSponge", "IconCloth", "ITemText", "TextForHankerCheif", "Sponge" }) Add(g, n);
+        objects["Sponge"].AddComponent<BoxCollider2D>();
+        Add(Add(g, "SpongeBar"), "FillMeterSponge").AddComponent<Image>().fillAmount = 0;
+        Add(Add(g, "ClothBar", false), "FillMeterCloth").AddComponent<Image>().fillAmount = 0;
+        Wire(Add(w.TestPoints, "Point").AddComponent<TestDroppable>());
         w.DirtyUtensils.SetActive(true);
         w.InFrontDirtyUtensils.SetActive(true);
         for (int i = 0; i < 6; i++)
         {
-            C(w.DirtyUtensils, "U" + i).AddComponent<Button>();
-            GameObject f = C(w.InFrontDirtyUtensils, "U" + i, false);
-            C(f, "Bubble1", false); C(f, "Bubble2", false); C(f, "Dirt");
+            Add(w.DirtyUtensils, "U" + i).AddComponent<Button>();
+            GameObject f = Add(w.InFrontDirtyUtensils, "U" + i, false);
+            Add(f, "Bubble1", false); Add(f, "Bubble2", false); Add(f, "Dirt");
             Wire(f.AddComponent<SceneTwoDishWashingDroppable>());
             f.AddComponent<TweenPosition>();
         }
@@ -74,7 +74,7 @@ public class KitchenTests
     static SceneTwo Open(bool restart = false)
     {
         Play.NewScene(restart);
-        o = new();
+        objects = new();
         Play.Game(GameState.SceneTwo, Kitchen(), Washing(), Play.Rooms());
         return Play.Open<SceneTwo>();
     }
@@ -89,8 +89,8 @@ public class KitchenTests
     // n passes over the test points, then the tool on the utensil in front, if given.
     static void Pass(SceneTwoDishWashing w, string tool, int n, GameObject front = null)
     {
-        for (int i = 0; i < n; i++) Play.Drag(F(tool), Kid(w.TestPoints, 0));
-        if (front != null) Play.Drag(F(tool), front, "OnTriggerStay2D");
+        for (int i = 0; i < n; i++) Play.Drag(Find(tool), Kid(w.TestPoints, 0));
+        if (front != null) Play.Drag(Find(tool), front, "OnTriggerStay2D");
     }
 
     [Fact]
@@ -98,25 +98,25 @@ public class KitchenTests
     {
         SceneTwo s = Open();
         Assert.True(On(s.ObjectiveWindow) && Play.Track(0));
-        for (int i = 0; i < 8; i++) Play.Drag(Kid(s.Garbage, i), F("Dustbin"));
+        for (int i = 0; i < 8; i++) Play.Drag(Kid(s.Garbage, i), Find("Dustbin"));
         Play.Frames();
-        Assert.True(F("Dustbin") == null && On(s.HintTwo) && !On(s.HintOne));
-        Play.Drag(F("TeaCup1"), F("Cup4"));
-        Assert.True(F("TeaCup1") != null && G.SceneTwoCupsPlaced == 0);
-        Play.Drag(F("TeaCup1"), F("Cup3"));
-        Play.Drag(F("TeaCup2"), F("Cup4"));
+        Assert.True(Find("Dustbin") == null && On(s.HintTwo) && !On(s.HintOne));
+        Play.Drag(Find("TeaCup1"), Find("Cup4"));
+        Assert.True(Find("TeaCup1") != null && G.SceneTwoCupsPlaced == 0);
+        Play.Drag(Find("TeaCup1"), Find("Cup3"));
+        Play.Drag(Find("TeaCup2"), Find("Cup4"));
         Play.Frames();
         Assert.True(On(s.HintThree) && !On(s.HintTwo) && !On(s.Hankerchief));
-        Play.Drag(F("Plate1"), F("Front"));
-        Play.Drag(F("Plate2"), F("Front"));
+        Play.Drag(Find("Plate1"), Find("Front"));
+        Play.Drag(Find("Plate2"), Find("Front"));
         Play.Frames();
         Assert.True(On(s.HintFour, s.Hankerchief) && !On(s.HintThree));
-        Play.Drag(s.Hankerchief, F("DoorStain"));
+        Play.Drag(s.Hankerchief, Find("DoorStain"));
         Play.Frames();
-        Assert.False(On(s.SinkHighlight) || F("DoorStain") != null);
+        Assert.False(On(s.SinkHighlight) || Find("DoorStain") != null);
         s.Particles.SetActive(false);
         SoundManager.Instance.StopOneShots(SoundManager.Instance.LevelCompleted);
-        Play.Drag(s.Hankerchief, F("FridgeStain"));
+        Play.Drag(s.Hankerchief, Find("FridgeStain"));
         Assert.True(On(s.Particles) && Play.Playing(SoundManager.Instance.LevelCompleted));
         Play.Frames();
         Assert.True(On(s.SinkHighlight, s.SinkText) && !On(s.Hankerchief) && !On(s.Sink));
@@ -175,28 +175,28 @@ public class KitchenTests
     {
         var w = Sink(Open());
         GameObject front = Kid(w.InFrontDirtyUtensils, 2);
-        Image sponge = F("FillMeterSponge").GetComponent<Image>();
+        Image sponge = Find("FillMeterSponge").GetComponent<Image>();
         w.DisableOtherUtensils(Kid(w.DirtyUtensils, 2));
-        w.ScrapSound(F("Sponge"));
+        w.ScrapSound(Find("Sponge"));
         Assert.True(Play.Track(6) && !On(w.TextForFoam));
         Pass(w, "Hankerchief", 1);
         Pass(w, "Sponge", 1, front);
-        w.ScrapSoundOFF(F("Sponge"));
+        w.ScrapSoundOFF(Find("Sponge"));
         Assert.Equal(0.01f, sponge.fillAmount);
         Assert.False(On(Kid(front, 0)) || G.IsSponged || Play.Track(6) || On(w.TextForTowel));
         Pass(w, "Sponge", 100, front);
-        w.ScrapSoundOFF(F("Sponge"));
-        Assert.True(On(Kid(front, 0), w.TextForTowel) && F("FillMeterSponge") == null && F("FillMeterCloth").GetComponent<Image>().fillAmount == 0);
-        Assert.False(F("Sponge").GetComponent<BoxCollider2D>().enabled);
-        w.ScrapSound(F("Hankerchief"));
+        w.ScrapSoundOFF(Find("Sponge"));
+        Assert.True(On(Kid(front, 0), w.TextForTowel) && Find("FillMeterSponge") == null && Find("FillMeterCloth").GetComponent<Image>().fillAmount == 0);
+        Assert.False(Find("Sponge").GetComponent<BoxCollider2D>().enabled);
+        w.ScrapSound(Find("Hankerchief"));
         Assert.True(Play.Track(6) && !On(w.TextForTowel));
         Pass(w, "Hankerchief", 100, front);
         Assert.Equal(0, G.TotalObjectsInSceneDishWash);
         Pass(w, "Hankerchief", 1, front);
         Assert.Equal(1, G.TotalObjectsInSceneDishWash);
-        Assert.False(On(Kid(front, 0)) || On(Kid(front, 2)) || On(w.TestPoints) || G.IsSponged || Locked(w) || F("FillMeterCloth") != null);
-        Assert.True(F("Sponge").GetComponent<BoxCollider2D>().enabled && F("FillMeterSponge") != null && sponge.fillAmount == 0);
-        w.ScrapSoundOFF(F("Hankerchief"));
+        Assert.False(On(Kid(front, 0)) || On(Kid(front, 2)) || On(w.TestPoints) || G.IsSponged || Locked(w) || Find("FillMeterCloth") != null);
+        Assert.True(Find("Sponge").GetComponent<BoxCollider2D>().enabled && Find("FillMeterSponge") != null && sponge.fillAmount == 0);
+        w.ScrapSoundOFF(Find("Hankerchief"));
         Assert.False(Play.Track(6));
     }
 
